@@ -1,12 +1,8 @@
-using AutoMapper;
 using BLL.Common;
 using BLL.Requests;
 using BLL.Responses;
 using BLL.Services.Constracts;
-using Common.Datas;
-using Entity;
 using Microsoft.AspNetCore.Http;
-using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Logging;
 using System;
 using System.Collections.Generic;

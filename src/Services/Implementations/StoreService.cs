@@ -474,14 +474,14 @@ namespace BLL.Services.Implementations
         }
 
         /// <summary>
-        /// This is sent without a token. The path is "/store" + "/categories/{idStore}/products".
-        /// For store 7, that is "/categories/7/products".
+        /// This is sent without a token. The path is "/store" + "/{idStore}/categories".
+        /// For store 7, that is "/7/categories".
         /// </summary>
         public async Task<ApiResponse<List<CategoryProductResponse>>> GetCategoriesProductByStore(string idStore)
         {
             try
             {
-                var endpoint = $"/categories/{idStore}/products";
+                var endpoint = $"/{idStore}/categories";
                 string url = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, "/store", endpoint);
 
 
@@ -583,8 +583,8 @@ namespace BLL.Services.Implementations
         }
 
         /// <summary>
-        /// This uses the same path shape as GetCategoriesProductByStore,
-        /// "/store/categories/{id}/products". Here the id is a category id. No token is sent.
+        /// This reads a category's products from "/store/categories/{id}/products", where the id is
+        /// a category id. No token is sent.
         /// </summary>
         public async Task<ApiResponse<List<ProductRepsonse>>> GetProductsByCategoryProduct(string idCategoryProduct)
         {
@@ -619,6 +619,31 @@ namespace BLL.Services.Implementations
                 string url = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, "/store", endpoint);
 
                 var response = await _client.GetAsync<StoreResponse>(url);
+                if (!response.IsSuccess)
+                {
+                    _logger.LogInformation($"|{DateTime.Now}| fail api: {response.Message}");
+                    return response;
+                }
+                return response;
+            }
+            catch (Exception ex)
+            {
+                _logger.LogError($"|{DateTime.Now}| Error exception: {ex.Message}");
+                throw ex;
+            }
+        }
+
+        /// <summary>
+        /// This sends a GET to "/store/city/{idCity}" with no token.
+        /// </summary>
+        public async Task<ApiResponse<List<StoreResponse>>> GetStoreByCity(string idCity)
+        {
+            try
+            {
+                var endpoint = $"/city/{idCity}";
+                string url = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, "/store", endpoint);
+
+                var response = await _client.GetAsync<List<StoreResponse>>(url);
                 if (!response.IsSuccess)
                 {
                     _logger.LogInformation($"|{DateTime.Now}| fail api: {response.Message}");

@@ -1,0 +1,14 @@
+using Microsoft.AspNetCore.Http;
+using System.Text.Json.Serialization;
+
+namespace BLL.Requests
+{
+    public class CreateCollectionRequest
+    {
+        public string? Name { get; set; }
+        public bool Status { get; set; }
+        public string? Image { get; set; }
+        [JsonIgnore]
+        public IFormFile? File { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace BLL.Requests
+{
+    public class SearchStoreRequest
+    {
+        public string? Name { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace BLL.Responses
+{
+    public class CategoryConsumpTypeResponse
+    {
+        public string? Id { get; set; }
+        public string? CityId { get; set; }
+        public string? Name { get; set; }
+    }
+}

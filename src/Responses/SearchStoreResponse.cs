@@ -1,0 +1,7 @@
+namespace BLL.Responses
+{
+    public class SearchStoreResponse
+    {
+        public List<StoreResponse> Stores { get; set; } = new List<StoreResponse>();
+    }
+}
