@@ -13,12 +13,17 @@ namespace BLL.Services.Implementations
     public class PaymentService : IPaymentService
     {
         /// <summary>
+        /// The gateway's create-payment address. Settable, as ConstantUrlApi's IP is.
+        /// </summary>
+        public static string Endpoint = "https://test-payment.momo.vn/v2/gateway/api/create";
+
+        /// <summary>
         /// Signs a wallet payment request, posts it to the test gateway and returns the gateway's
         /// JSON as Data. IsSuccess is always true here, whatever the gateway answered.
         /// </summary>
         public async Task<ApiResponse<JObject>> QuickPayMomo(string info, string urlRedirect, string _amount)
         {
-            string endpoint = "https://test-payment.momo.vn/v2/gateway/api/create";
+            string endpoint = Endpoint;
             string partnerCode = "YOUR_MOMO_PARTNER_CODE";
             string accessKey = "YOUR_MOMO_ACCESS_KEY";
             string serectkey = "YOUR_MOMO_SECRET_KEY";
