@@ -8,7 +8,6 @@ namespace BackendApi
         private static readonly PropertyInfo IdProperty = typeof(T).GetProperty("Id")!;
         private readonly Dictionary<string, T> _rows = new();
         private readonly string _name;
-        private int _lastId;
 
         public Table(string name, params T[] rows)
         {
@@ -26,12 +25,12 @@ namespace BackendApi
         public IResult Get(string id) => Find(id) is { } row ? BackendApiStub.Ok(row) : BackendApiStub.Missing(_name);
 
         /// <summary>
-        /// Copies the request's fields into a new row with the next id; the reply's data is that id.
+        /// Copies the request's fields into a new row with a new id; the reply's data is that id.
         /// </summary>
         public IResult Create(object request, Action<T>? init = null)
         {
             var row = Copy(request, new T());
-            var id = (++_lastId).ToString();
+            var id = Guid.NewGuid().ToString("N");
             IdProperty.SetValue(row, id);
             init?.Invoke(row);
             _rows[id] = row;

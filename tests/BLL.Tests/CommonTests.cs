@@ -4,8 +4,15 @@ using BLL.Services.Constracts;
 namespace BLL.Tests
 {
     [Collection(nameof(Shop))]
-    public class CommonTests(Shop shop)
+    public class CommonTests
     {
+        private readonly Shop _shop;
+
+        public CommonTests(Shop shop)
+        {
+            _shop = shop;
+        }
+
         [Fact]
         public void SignSHA256GivesLowerHexHmacOfTheMessage()
         {
@@ -19,7 +26,7 @@ namespace BLL.Tests
         [Fact]
         public void CacheReadsBackTypedValuesAndDefaultForAMissingKey()
         {
-            var cache = shop.Get<ICacheCustom>();
+            var cache = _shop.Get<ICacheCustom>();
             cache.Set("typed-number", 42);
             cache.Set("typed-list", new List<string> { "a", "b" });
 
@@ -32,7 +39,7 @@ namespace BLL.Tests
         [Fact]
         public void CacheRemovesOneKeyKeysContainingATextAndAll()
         {
-            var cache = shop.Get<ICacheCustom>();
+            var cache = _shop.Get<ICacheCustom>();
             cache.Set("store:1", "one");
             cache.Set("store:2", "two");
             cache.Set("product:1", "three");
