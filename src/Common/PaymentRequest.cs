@@ -52,9 +52,9 @@ namespace BLL.Common
                 return jsonresponse;
 
             }
-            catch (WebException e)
+            catch (WebException)
             {
-                return e.Message;
+                throw;
             }
         }
     }

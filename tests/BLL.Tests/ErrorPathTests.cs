@@ -4,7 +4,6 @@ using BLL.Common;
 using BLL.Requests;
 using BLL.Services.Constracts;
 using BLL.Services.Implementations;
-using Newtonsoft.Json;
 
 namespace BLL.Tests
 {
@@ -64,7 +63,7 @@ namespace BLL.Tests
                 Assert.NotEqual(0, (int)rejected.Data!["resultCode"]!);
 
                 PaymentService.Endpoint = $"http://127.0.0.1:{closedPort}/v2/gateway/api/create";
-                await Assert.ThrowsAsync<JsonReaderException>(() => payment.QuickPayMomo("Order 14", "http://127.0.0.1/return", "1000"));
+                await Assert.ThrowsAsync<WebException>(() => payment.QuickPayMomo("Order 14", "http://127.0.0.1/return", "1000"));
             }
             finally
             {
