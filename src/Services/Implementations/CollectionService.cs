@@ -37,7 +37,7 @@ namespace BLL.Services.Implementations
             try
             {
                 var path = ConstantUrlApi
-                    .BuildUrl(ConstantUrlApi.VelneVanService.IP, "/collections", "/search");
+                    .BuildUrl(ConstantUrlApi.VelneVanService.IP, ConstantUrlApi.VelneVanService.Collection.ROUTE, ConstantUrlApi.VelneVanService.Collection.Enpoints.SEARCH_COLLECTION);
 
                 var response = await _client.PostAsync<SearchCollectionRequest, SearchCollectionResponse>(searchCollectionRequest, path);
 
@@ -64,9 +64,9 @@ namespace BLL.Services.Implementations
         {
             try
             {
-                var temUrl = $"/{idCollection}";
+                var temUrl = string.Format(ConstantUrlApi.VelneVanService.Collection.Enpoints.GET_BY_ID, idCollection);
                 var path = ConstantUrlApi
-                    .BuildUrl(ConstantUrlApi.VelneVanService.IP, "/collections", temUrl);
+                    .BuildUrl(ConstantUrlApi.VelneVanService.IP, ConstantUrlApi.VelneVanService.Collection.ROUTE, temUrl);
 
                 var response = await _client.GetAsync<CollectionResponse>(path);
 
@@ -115,7 +115,7 @@ namespace BLL.Services.Implementations
                 }
 
                 var urlCreateCollections = ConstantUrlApi
-                    .BuildUrl(ConstantUrlApi.VelneVanService.IP, "/collections", "");
+                    .BuildUrl(ConstantUrlApi.VelneVanService.IP, ConstantUrlApi.VelneVanService.Collection.ROUTE, ConstantUrlApi.VelneVanService.Collection.Enpoints.CREATE);
                 // The token comes from the signed-in user's "AccessToken" claim. If the claim is
                 // missing, the token is null and is passed on like that. A null HttpContext
                 // throws.
@@ -164,7 +164,7 @@ namespace BLL.Services.Implementations
                 // Update uses PUT on the collection root. Which collection to change is identified
                 // only by the request body.
                 var urlUpdateCollection= ConstantUrlApi
-                    .BuildUrl(ConstantUrlApi.VelneVanService.IP, "/collections", "");
+                    .BuildUrl(ConstantUrlApi.VelneVanService.IP, ConstantUrlApi.VelneVanService.Collection.ROUTE, ConstantUrlApi.VelneVanService.Collection.Enpoints.UPDATE);
                 var claimAccessToken = _context.HttpContext.User.Claims.Where(x => x.Type == "AccessToken").FirstOrDefault()?.Value;
                 var response = await _client.PutAsync<UpdateCollectionRequest, string>(updateCollectionRequest, claimAccessToken, urlUpdateCollection);
 
@@ -190,9 +190,9 @@ namespace BLL.Services.Implementations
         {
             try
             {
-                var temUrl = $"/{idCollection}";
+                var temUrl = string.Format(ConstantUrlApi.VelneVanService.Collection.Enpoints.DELETE, idCollection);
                 var urlDeleteCollection = ConstantUrlApi
-                    .BuildUrl(ConstantUrlApi.VelneVanService.IP, "/collections", temUrl);
+                    .BuildUrl(ConstantUrlApi.VelneVanService.IP, ConstantUrlApi.VelneVanService.Collection.ROUTE, temUrl);
                 var claimAccessToken = _context.HttpContext.User.Claims.Where(x => x.Type == "AccessToken").FirstOrDefault()?.Value;
 
                 var response = await _client.DeleteAsync<string>(claimAccessToken, urlDeleteCollection);

@@ -34,7 +34,7 @@ namespace BLL.Services.Implementations
         {
             try
             {
-                var url = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, $"/categories-consumptype", "");
+                var url = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, ConstantUrlApi.VelneVanService.ConsumpType.ROUTE, ConstantUrlApi.VelneVanService.ConsumpType.Enpoints.CREATE_CATEGORY_CONSUMPTYPE);
                 // The token is read from the user's "AccessToken" claim. If the claim is absent
                 // this is null, and the request is still sent with a null token.
                 var accessToken = _context.HttpContext.User.Claims.Where(x => x.Type == "AccessToken").FirstOrDefault()?.Value;
@@ -62,7 +62,7 @@ namespace BLL.Services.Implementations
             {
                 // This uses the same base path as category creation. The "/consumptypes" suffix is
                 // the only thing that sends the body to types rather than categories.
-                var url = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, $"/categories-consumptype", "/consumptypes");
+                var url = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, ConstantUrlApi.VelneVanService.ConsumpType.ROUTE, ConstantUrlApi.VelneVanService.ConsumpType.Enpoints.CREATE_CONSUMPTYPE);
                 var accessToken = _context.HttpContext.User.Claims.Where(x => x.Type == "AccessToken").FirstOrDefault()?.Value;
                 var createReponse = await _client.PostAsync<CreateConsumpTypeRequest, string>(createConsumpTypeRequest, accessToken, url);
                 if (!createReponse.IsSuccess)
@@ -85,8 +85,8 @@ namespace BLL.Services.Implementations
             {
                 // The id is placed into the path as given. For example, "abc" yields the path
                 // "/abc" under "/categories-consumptype".
-                var endpoint = $"/{idCategoryConsumpType}";
-                var url = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, $"/categories-consumptype", endpoint);
+                var endpoint = string.Format(ConstantUrlApi.VelneVanService.ConsumpType.Enpoints.DELETE_CATEGORY_CONSUMPTYPE, idCategoryConsumpType);
+                var url = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, ConstantUrlApi.VelneVanService.ConsumpType.ROUTE, endpoint);
                 var accessToken = _context.HttpContext.User.Claims.Where(x => x.Type == "AccessToken").FirstOrDefault()?.Value;
                 var deleteResponse = await _client.DeleteAsync<string>(accessToken, url);
                 if (!deleteResponse.IsSuccess)
@@ -109,8 +109,8 @@ namespace BLL.Services.Implementations
             {
                 // Type deletes sit under the category base with an extra "/consumptypes" segment,
                 // so "5" yields "/consumptypes/5".
-                var endpoint = $"/consumptypes/{idConsumpType}";
-                var url = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, $"/categories-consumptype", endpoint);
+                var endpoint = string.Format(ConstantUrlApi.VelneVanService.ConsumpType.Enpoints.DELETE_CONSUMPTYPE, idConsumpType);
+                var url = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, ConstantUrlApi.VelneVanService.ConsumpType.ROUTE, endpoint);
                 var accessToken = _context.HttpContext.User.Claims.Where(x => x.Type == "AccessToken").FirstOrDefault()?.Value;
                 var deleteResponse = await _client.DeleteAsync<string>(accessToken, url);
                 if (!deleteResponse.IsSuccess)
@@ -133,8 +133,8 @@ namespace BLL.Services.Implementations
             {
                 // The city id fills the same "/{id}" slot that DeleteCategoryConsumpType fills
                 // with a category id. Only the HTTP method tells the two calls apart.
-                var endpoint = $"/{idCity}";
-                var url = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, $"/categories-consumptype", endpoint);
+                var endpoint = string.Format(ConstantUrlApi.VelneVanService.ConsumpType.Enpoints.CATEGORIES, idCity);
+                var url = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, ConstantUrlApi.VelneVanService.ConsumpType.ROUTE, endpoint);
                 var categoryConsumpTypes = await _client.GetAsync<List<CategoryConsumpTypeResponse>>(url);
                 if (!categoryConsumpTypes.IsSuccess)
                 {
@@ -156,8 +156,8 @@ namespace BLL.Services.Implementations
             {
                 // The category id comes before the fixed "/consumptypes" segment, so "7" yields
                 // "/7/consumptypes".
-                var endpoint = $"/{idCategoryConsumpType}/consumptypes";
-                var url = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, $"/categories-consumptype", endpoint);
+                var endpoint = string.Format(ConstantUrlApi.VelneVanService.ConsumpType.Enpoints.CONSUMP_TYPES, idCategoryConsumpType);
+                var url = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, ConstantUrlApi.VelneVanService.ConsumpType.ROUTE, endpoint);
                 var consumpReponse = await _client.GetAsync<List<ConsumpTypeResponse>>(url);
                 if (!consumpReponse.IsSuccess)
                 {
@@ -179,7 +179,7 @@ namespace BLL.Services.Implementations
             {
                 // The path carries no id, so the record to update can only be named inside the
                 // request body.
-                var url = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, $"/categories-consumptype", "");
+                var url = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, ConstantUrlApi.VelneVanService.ConsumpType.ROUTE, ConstantUrlApi.VelneVanService.ConsumpType.Enpoints.UPDATE_CATEGORY_CONSUMPTYPE);
                 var accessToken = _context.HttpContext.User.Claims.Where(x => x.Type == "AccessToken").FirstOrDefault()?.Value;
                 var createReponse = await _client.PutAsync<UpdateCategoryConsumpTypeRequest, string>(updateCategoryConsumpTypeRequest, accessToken, url);
                 if (!createReponse.IsSuccess)
@@ -202,7 +202,7 @@ namespace BLL.Services.Implementations
             {
                 // As with the category update, the PUT goes to the collection path and the body
                 // alone identifies the type.
-                var url = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, $"/categories-consumptype", "/consumptypes");
+                var url = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, ConstantUrlApi.VelneVanService.ConsumpType.ROUTE, ConstantUrlApi.VelneVanService.ConsumpType.Enpoints.UPDATE_CONSUMPTYPE);
                 var accessToken = _context.HttpContext.User.Claims.Where(x => x.Type == "AccessToken").FirstOrDefault()?.Value;
                 var createReponse = await _client.PutAsync<UpdateConsumpTypeRequest, string>(updateConsumpTypeRequest, accessToken, url);
                 if (!createReponse.IsSuccess)

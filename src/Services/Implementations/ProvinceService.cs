@@ -25,7 +25,7 @@ namespace BLL.Services.Implementations
         {
             try
             {
-                string endpointUrl = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, $"/province", "/cities");
+                string endpointUrl = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, ConstantUrlApi.VelneVanService.Province.ROUTE, ConstantUrlApi.VelneVanService.Province.Enpoints.CITIES);
                 ApiResponse<List<CityResponse>> response = await _client.GetAsync<List<CityResponse>>(endpointUrl);
                 
                 // A failed call is logged at information level and returned as is, so callers must
@@ -50,8 +50,8 @@ namespace BLL.Services.Implementations
             {
                 // A single city uses the singular "/city/{id}" form, distinct from the plural
                 // "/cities" list. For example, id "1" yields "/city/1".
-                string prefix = $"/city/{id}";
-                string endpointUrl = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, $"/province", prefix);
+                string prefix = string.Format(ConstantUrlApi.VelneVanService.Province.Enpoints.GET_CITY, id);
+                string endpointUrl = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, ConstantUrlApi.VelneVanService.Province.ROUTE, prefix);
                 ApiResponse<CityResponse> response = await _client.GetAsync<CityResponse>(endpointUrl);
                 
                 if (!response.IsSuccess)
@@ -72,7 +72,7 @@ namespace BLL.Services.Implementations
             try
             {
                 // "default" is a fixed path segment, not an id, so this call takes no argument.
-                string endpointUrl = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, $"/province", "/cities/default");
+                string endpointUrl = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, ConstantUrlApi.VelneVanService.Province.ROUTE, ConstantUrlApi.VelneVanService.Province.Enpoints.GET_CITY_DEFAULT);
                 ApiResponse<CityResponse> response = await _client.GetAsync<CityResponse>(endpointUrl);
 
                 if (!response.IsSuccess)
@@ -94,8 +94,8 @@ namespace BLL.Services.Implementations
             try
             {
                 // A single district uses the singular form, so "3" yields "/district/3".
-                string prefix = $"/district/{id}";
-                string endpointUrl = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, $"/province", prefix);
+                string prefix = string.Format(ConstantUrlApi.VelneVanService.Province.Enpoints.GET_DISTRICT, id);
+                string endpointUrl = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, ConstantUrlApi.VelneVanService.Province.ROUTE, prefix);
                 ApiResponse<DistrictResponse> response = await _client.GetAsync<DistrictResponse>(endpointUrl);
 
                 if (!response.IsSuccess)
@@ -118,8 +118,8 @@ namespace BLL.Services.Implementations
             {
                 // The list form nests under the plural parent: city "1" yields
                 // "/cities/1/districts".
-                string prefix = $"/cities/{idCity}/districts";
-                string endpointUrl = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, $"/province", prefix);
+                string prefix = string.Format(ConstantUrlApi.VelneVanService.Province.Enpoints.DISTRICTS, idCity);
+                string endpointUrl = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, ConstantUrlApi.VelneVanService.Province.ROUTE, prefix);
                 ApiResponse<List<DistrictResponse>> response = await _client.GetAsync<List<DistrictResponse>>(endpointUrl);
 
                 if (!response.IsSuccess)
@@ -141,8 +141,8 @@ namespace BLL.Services.Implementations
             try
             {
                 // A single ward uses the singular form, so "9" yields "/ward/9".
-                string prefix = $"/ward/{id}";
-                string endpointUrl = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, $"/province", prefix);
+                string prefix = string.Format(ConstantUrlApi.VelneVanService.Province.Enpoints.GET_WARD, id);
+                string endpointUrl = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, ConstantUrlApi.VelneVanService.Province.ROUTE, prefix);
                 ApiResponse<WardResponse> response = await _client.GetAsync<WardResponse>(endpointUrl);
 
                 if (!response.IsSuccess)
@@ -165,8 +165,8 @@ namespace BLL.Services.Implementations
             {
                 // The list form nests under the plural parent: district "3" yields
                 // "/districts/3/wards".
-                string prefix = $"/districts/{idDistrict}/wards";
-                string endpointUrl = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, $"/province", prefix);
+                string prefix = string.Format(ConstantUrlApi.VelneVanService.Province.Enpoints.WARDS, idDistrict);
+                string endpointUrl = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, ConstantUrlApi.VelneVanService.Province.ROUTE, prefix);
                 ApiResponse<List<WardResponse>> response = await _client.GetAsync<List<WardResponse>>(endpointUrl);
 
                 if (!response.IsSuccess)

@@ -32,8 +32,8 @@ namespace BLL.Services.Implementations
             {
                 // The store id becomes the only path segment, so "12" yields "/12" under
                 // "/machine-learning".
-                var endpoint = $"/{idStore}";
-                var url = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, $"/machine-learning", endpoint);
+                var endpoint = string.Format(ConstantUrlApi.VelneVanService.MachineLearning.Enpoints.GET_PRODUCTS_RECOMMEND, idStore);
+                var url = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, ConstantUrlApi.VelneVanService.MachineLearning.ROUTE, endpoint);
                 var products = await _client.GetAsync<List<ProductRepsonse>>(url);
                 // A failure is logged and returned unchanged, so callers must check IsSuccess.
                 // Exceptions are logged and rethrown.

@@ -44,8 +44,8 @@ namespace BLL.Services.Implementations
         {
             try
             {
-                var endpoint = $"/active/{idStore}";
-                string url = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, "/store", endpoint);
+                var endpoint = string.Format(ConstantUrlApi.VelneVanService.Store.Enpoints.ACTIVE, idStore);
+                string url = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, ConstantUrlApi.VelneVanService.Store.ROUTE, endpoint);
 
                 // The token is read from a claim named "AccessToken". If the claim is missing,
                 // FirstOrDefault yields null and the call is still sent, with a null token. If
@@ -81,8 +81,8 @@ namespace BLL.Services.Implementations
         /// </summary>
         public async Task<ApiResponse<string>> ActiveBranchStore(string idBranchStore)
         {
-            var endpoint = $"/active/{idBranchStore}";
-            string url = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, "/branch-stores", endpoint);
+            var endpoint = string.Format(ConstantUrlApi.VelneVanService.BranchStore.Enpoints.ACTIVE, idBranchStore);
+            string url = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, ConstantUrlApi.VelneVanService.BranchStore.ROUTE, endpoint);
 
             string? accessToken = _context
                 .HttpContext.User.Claims.Where(x => x.Type == "AccessToken").FirstOrDefault()?.Value;
@@ -104,7 +104,7 @@ namespace BLL.Services.Implementations
         {
             try
             {
-                string url = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, "/store", "/search-admin");
+                string url = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, ConstantUrlApi.VelneVanService.Store.ROUTE, ConstantUrlApi.VelneVanService.Store.Enpoints.SEARCH_ADMIN);
                 var response = await _client.PostAsync<SearchStoreRequest, SearchStoreResponse>(searchStoreRequest, url);
                 if (!response.IsSuccess)
                 {
@@ -159,7 +159,7 @@ namespace BLL.Services.Implementations
                 }
 
                 // An empty sub-path means the POST targets the "/branch-stores" collection itself.
-                string url = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, "/branch-stores", "");
+                string url = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, ConstantUrlApi.VelneVanService.BranchStore.ROUTE, ConstantUrlApi.VelneVanService.BranchStore.Enpoints.CREATE);
 
                 string? accessToken = _context
                     .HttpContext.User.Claims.Where(x => x.Type == "AccessToken").FirstOrDefault()?.Value;
@@ -187,7 +187,7 @@ namespace BLL.Services.Implementations
         {
             try
             {
-                string url = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, "/category-products", "");
+                string url = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, ConstantUrlApi.VelneVanService.CategoryProduct.ROUTE, ConstantUrlApi.VelneVanService.CategoryProduct.Enpoints.CREATE);
 
                 string? accessToken = _context
                     .HttpContext.User.Claims.Where(x => x.Type == "AccessToken").FirstOrDefault()?.Value;
@@ -233,7 +233,7 @@ namespace BLL.Services.Implementations
                     createProductRequest.Image = uniqueFileName;
                 }
 
-                string url = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, "/products", "");
+                string url = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, ConstantUrlApi.VelneVanService.Product.ROUTE, ConstantUrlApi.VelneVanService.Product.Enpoints.CREATE);
 
                 string? accessToken = _context
                     .HttpContext.User.Claims.Where(x => x.Type == "AccessToken").FirstOrDefault()?.Value;
@@ -261,7 +261,7 @@ namespace BLL.Services.Implementations
         {
             try
             {
-                string url = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, "/store", "");
+                string url = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, ConstantUrlApi.VelneVanService.Store.ROUTE, ConstantUrlApi.VelneVanService.Store.Enpoints.CREATE);
 
                 string? accessToken = _context
                     .HttpContext.User.Claims.Where(x => x.Type == "AccessToken").FirstOrDefault()?.Value;
@@ -288,8 +288,8 @@ namespace BLL.Services.Implementations
         {
             try
             {
-                var endpoint = $"/{idBranchStore}";
-                string url = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, "/branch-stores", endpoint);
+                var endpoint = string.Format(ConstantUrlApi.VelneVanService.BranchStore.Enpoints.DELETE, idBranchStore);
+                string url = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, ConstantUrlApi.VelneVanService.BranchStore.ROUTE, endpoint);
 
                 string? accessToken = _context
                 .HttpContext.User.Claims.Where(x => x.Type == "AccessToken").FirstOrDefault()?.Value;
@@ -316,8 +316,8 @@ namespace BLL.Services.Implementations
         {
             try
             {
-                var endpoint = $"/{idCategoryProduct}";
-                string url = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, "/category-products", endpoint);
+                var endpoint = string.Format(ConstantUrlApi.VelneVanService.CategoryProduct.Enpoints.DELETE, idCategoryProduct);
+                string url = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, ConstantUrlApi.VelneVanService.CategoryProduct.ROUTE, endpoint);
 
                 string? accessToken = _context
                 .HttpContext.User.Claims.Where(x => x.Type == "AccessToken").FirstOrDefault()?.Value;
@@ -344,8 +344,8 @@ namespace BLL.Services.Implementations
         {
             try
             {
-                var endpoint = $"/{idProduct}";
-                string url = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, "/products", endpoint);
+                var endpoint = string.Format(ConstantUrlApi.VelneVanService.Product.Enpoints.DELETE, idProduct);
+                string url = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, ConstantUrlApi.VelneVanService.Product.ROUTE, endpoint);
 
                 string? accessToken = _context
                 .HttpContext.User.Claims.Where(x => x.Type == "AccessToken").FirstOrDefault()?.Value;
@@ -372,8 +372,8 @@ namespace BLL.Services.Implementations
         {
             try
             {
-                var endpoint = $"/{idStore}";
-                string url = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, "/store", endpoint);
+                var endpoint = string.Format(ConstantUrlApi.VelneVanService.Store.Enpoints.DELETE, idStore);
+                string url = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, ConstantUrlApi.VelneVanService.Store.ROUTE, endpoint);
 
                 string? accessToken = _context
                 .HttpContext.User.Claims.Where(x => x.Type == "AccessToken").FirstOrDefault()?.Value;
@@ -401,8 +401,8 @@ namespace BLL.Services.Implementations
         {
             try
             {
-                var endpoint = $"/{idBranchStore}";
-                string url = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, "/branch-stores", endpoint);
+                var endpoint = string.Format(ConstantUrlApi.VelneVanService.BranchStore.Enpoints.GET_BY_ID, idBranchStore);
+                string url = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, ConstantUrlApi.VelneVanService.BranchStore.ROUTE, endpoint);
 
                 var response = await _client.GetAsync<BranchStoreResponse>(url);
                 if (!response.IsSuccess)
@@ -426,7 +426,7 @@ namespace BLL.Services.Implementations
         {
             try
             {
-                string url = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, "/branch-stores", "");
+                string url = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, ConstantUrlApi.VelneVanService.BranchStore.ROUTE, ConstantUrlApi.VelneVanService.BranchStore.Enpoints.GET_ALL);
 
                 string? accessToken = _context
                 .HttpContext.User.Claims.Where(x => x.Type == "AccessToken").FirstOrDefault()?.Value;
@@ -453,7 +453,7 @@ namespace BLL.Services.Implementations
         {
             try
             {
-                string url = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, "/category-products", "");
+                string url = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, ConstantUrlApi.VelneVanService.CategoryProduct.ROUTE, ConstantUrlApi.VelneVanService.CategoryProduct.Enpoints.GET_ALL);
 
                 string? accessToken = _context
                 .HttpContext.User.Claims.Where(x => x.Type == "AccessToken").FirstOrDefault()?.Value;
@@ -481,8 +481,8 @@ namespace BLL.Services.Implementations
         {
             try
             {
-                var endpoint = $"/{idStore}/categories";
-                string url = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, "/store", endpoint);
+                var endpoint = string.Format(ConstantUrlApi.VelneVanService.Store.Enpoints.CATEGORIES_PRODUCT, idStore);
+                string url = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, ConstantUrlApi.VelneVanService.Store.ROUTE, endpoint);
 
 
                 var response = await _client.GetAsync<List<CategoryProductResponse>>(url);
@@ -508,8 +508,8 @@ namespace BLL.Services.Implementations
         {
             try
             {
-                var endpoint = $"/{id}";
-                string url = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, "/category-products", endpoint);
+                var endpoint = string.Format(ConstantUrlApi.VelneVanService.CategoryProduct.Enpoints.GET_BY_ID, id);
+                string url = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, ConstantUrlApi.VelneVanService.CategoryProduct.ROUTE, endpoint);
 
                 string? accessToken = _context
                     .HttpContext.User.Claims.Where(x => x.Type == "AccessToken").FirstOrDefault()?.Value;
@@ -537,8 +537,8 @@ namespace BLL.Services.Implementations
         {
             try
             {
-                var endpoint = $"/products/{idProduct}";
-                string url = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, "/store", endpoint);
+                var endpoint = string.Format(ConstantUrlApi.VelneVanService.Store.Enpoints.GET_PRODUCT, idProduct);
+                string url = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, ConstantUrlApi.VelneVanService.Store.ROUTE, endpoint);
 
                 var response = await _client.GetAsync<ProductRepsonse>(url);
                 if (!response.IsSuccess)
@@ -562,7 +562,7 @@ namespace BLL.Services.Implementations
         {
             try
             {
-                string url = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, "/products", "");
+                string url = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, ConstantUrlApi.VelneVanService.Product.ROUTE, ConstantUrlApi.VelneVanService.Product.Enpoints.GET_ALL);
 
                 string? accessToken = _context
                 .HttpContext.User.Claims.Where(x => x.Type == "AccessToken").FirstOrDefault()?.Value;
@@ -590,8 +590,8 @@ namespace BLL.Services.Implementations
         {
             try
             {
-                var endpoint = $"/categories/{idCategoryProduct}/products";
-                string url = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, "/store", endpoint);
+                var endpoint = string.Format(ConstantUrlApi.VelneVanService.Store.Enpoints.PRODUCTS, idCategoryProduct);
+                string url = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, ConstantUrlApi.VelneVanService.Store.ROUTE, endpoint);
 
                 var response = await _client.GetAsync<List<ProductRepsonse>>(url);
                 if (!response.IsSuccess)
@@ -615,8 +615,8 @@ namespace BLL.Services.Implementations
         {
             try
             {
-                var endpoint = $"/{id}";
-                string url = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, "/store", endpoint);
+                var endpoint = string.Format(ConstantUrlApi.VelneVanService.Store.Enpoints.GET_STORE, id);
+                string url = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, ConstantUrlApi.VelneVanService.Store.ROUTE, endpoint);
 
                 var response = await _client.GetAsync<StoreResponse>(url);
                 if (!response.IsSuccess)
@@ -641,7 +641,7 @@ namespace BLL.Services.Implementations
             try
             {
                 var endpoint = $"/city/{idCity}";
-                string url = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, "/store", endpoint);
+                string url = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, ConstantUrlApi.VelneVanService.Store.ROUTE, endpoint);
 
                 var response = await _client.GetAsync<List<StoreResponse>>(url);
                 if (!response.IsSuccess)
@@ -665,7 +665,7 @@ namespace BLL.Services.Implementations
         {
             try
             {
-                string url = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, "/store", "/search");
+                string url = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, ConstantUrlApi.VelneVanService.Store.ROUTE, ConstantUrlApi.VelneVanService.Store.Enpoints.SEARCH);
                 var response = await _client.PostAsync<SearchStoreRequest, SearchStoreResponse>(searchStoreRequest, url);
                 if (!response.IsSuccess)
                 {
@@ -709,7 +709,7 @@ namespace BLL.Services.Implementations
                 }
 
                 // The PUT targets "/branch-stores" with no id in the path.
-                string url = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, "/branch-stores", "");
+                string url = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, ConstantUrlApi.VelneVanService.BranchStore.ROUTE, ConstantUrlApi.VelneVanService.BranchStore.Enpoints.UPDATE);
 
                 string? accessToken = _context
                     .HttpContext.User.Claims.Where(x => x.Type == "AccessToken").FirstOrDefault()?.Value;
@@ -736,7 +736,7 @@ namespace BLL.Services.Implementations
         {
             try
             {
-                string url = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, "/category-products", "");
+                string url = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, ConstantUrlApi.VelneVanService.CategoryProduct.ROUTE, ConstantUrlApi.VelneVanService.CategoryProduct.Enpoints.UPDATE);
 
                 string? accessToken = _context
                     .HttpContext.User.Claims.Where(x => x.Type == "AccessToken").FirstOrDefault()?.Value;
@@ -782,7 +782,7 @@ namespace BLL.Services.Implementations
                     updateProductRequest.Image = uniqueFileName;
                 }
 
-                string url = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, "/products", "");
+                string url = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, ConstantUrlApi.VelneVanService.Product.ROUTE, ConstantUrlApi.VelneVanService.Product.Enpoints.UPDATE);
 
                 string? accessToken = _context
                     .HttpContext.User.Claims.Where(x => x.Type == "AccessToken").FirstOrDefault()?.Value;
@@ -830,7 +830,7 @@ namespace BLL.Services.Implementations
                     updateStoreRequest.Image = uniqueFileName;
                 }
 
-                string url = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, "/store", "");
+                string url = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, ConstantUrlApi.VelneVanService.Store.ROUTE, ConstantUrlApi.VelneVanService.Store.Enpoints.UPDATE);
 
                 string? accessToken = _context
                 .HttpContext.User.Claims.Where(x => x.Type == "AccessToken").FirstOrDefault()?.Value;
