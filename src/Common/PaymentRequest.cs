@@ -15,9 +15,7 @@ namespace BLL.Common
             {
                 HttpWebRequest httpWReq = (HttpWebRequest)WebRequest.Create(endpoint);
 
-                var postData = postJsonString;
-
-                var data = Encoding.UTF8.GetBytes(postData);
+                var data = Encoding.UTF8.GetBytes(postJsonString);
 
                 httpWReq.ProtocolVersion = HttpVersion.Version11;
                 httpWReq.Method = "POST";

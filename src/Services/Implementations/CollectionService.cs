@@ -92,15 +92,13 @@ namespace BLL.Services.Implementations
                 // value the request already had.
                 if (createCollectionRequest.File != null)
                 {
-                    var webRootPath = _webHostEnvironment.WebRootPath;
-
                     var ext = Path.GetExtension(createCollectionRequest.File.FileName);
                     // A GUID in "N" form (32 hex digits) plus the original extension gives the
                     // stored name, so a "photo.png" upload becomes something like "<32 hex>.png".
                     var fileName = Guid.NewGuid().ToString("N") + ext;
 
 
-                    // Files are written to a fixed absolute folder, not to webRootPath. The folder
+                    // Files are written to a fixed absolute folder, not to the web root. The folder
                     // must already exist.
                     string path = Path.Combine(@"D:\imgs\", fileName);
 
@@ -145,8 +143,6 @@ namespace BLL.Services.Implementations
                 // any earlier image file is left in place.
                 if (updateCollectionRequest.File != null) //upload file
                 {
-                    var webRootPath = _webHostEnvironment.WebRootPath;
-
                     var ext = Path.GetExtension(updateCollectionRequest.File.FileName);
                     var fileName = Guid.NewGuid().ToString("N") + ext;
 

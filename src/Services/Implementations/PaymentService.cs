@@ -23,7 +23,6 @@ namespace BLL.Services.Implementations
         /// </summary>
         public async Task<ApiResponse<JObject>> QuickPayMomo(string info, string urlRedirect, string _amount)
         {
-            string endpoint = Endpoint;
             string partnerCode = "YOUR_MOMO_PARTNER_CODE";
             string accessKey = "YOUR_MOMO_ACCESS_KEY";
             string serectkey = "YOUR_MOMO_SECRET_KEY";
@@ -63,7 +62,7 @@ namespace BLL.Services.Implementations
                 { "signature", signature }
             };
 
-            string responseFromMomo = PaymentRequest.sendPaymentRequest(endpoint, message.ToString());
+            string responseFromMomo = PaymentRequest.sendPaymentRequest(Endpoint, message.ToString());
 
             // Parse throws if the reply is not valid JSON. Nothing here catches that, so the
             // exception reaches the caller.

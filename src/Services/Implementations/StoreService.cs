@@ -131,10 +131,6 @@ namespace BLL.Services.Implementations
                 // Lưu trữ hình ảnh vào một đường dẫn và lưu đường dẫn vào cơ sở dữ liệu hoặc trong đối tượng storeCreate
                 if (createBranchStoreRequest.File != null)
                 {
-                    // This value is never used below. Files go to the fixed folder in
-                    // Path.Combine, not to the web root.
-                    var uploadsFolder = _webHostEnvironment.WebRootPath;
-
                     var extens = Path.GetExtension(createBranchStoreRequest.File.FileName);
                     // "N" formats the Guid as 32 hex digits with no hyphens. An upload named
                     // "menu.png" becomes those 32 digits followed by ".png". A client name with no
@@ -218,9 +214,6 @@ namespace BLL.Services.Implementations
                 // Lưu trữ hình ảnh vào một đường dẫn và lưu đường dẫn vào cơ sở dữ liệu hoặc trong đối tượng storeCreate
                 if (createProductRequest.File != null)
                 {
-                    // This value is unused, and the image is written to the fixed folder below.
-                    var uploadsFolder = _webHostEnvironment.WebRootPath;
-
                     var extens = Path.GetExtension(createProductRequest.File.FileName);
                     var uniqueFileName = Guid.NewGuid().ToString("N") + extens;
                     var filePath = Path.Combine("D:\\imgs\\", uniqueFileName);
@@ -693,9 +686,6 @@ namespace BLL.Services.Implementations
                 // Lưu trữ hình ảnh vào một đường dẫn và lưu đường dẫn vào cơ sở dữ liệu hoặc trong đối tượng storeCreate
                 if (updateBranchStoreRequest.File != null)
                 {
-                    // This value is unused, and files go to the fixed folder.
-                    var uploadsFolder = _webHostEnvironment.WebRootPath;
-
                     var extens = Path.GetExtension(updateBranchStoreRequest.File.FileName);
                     var uniqueFileName = Guid.NewGuid().ToString("N") + extens;
                     var filePath = Path.Combine("D:\\imgs\\", uniqueFileName);
@@ -767,9 +757,6 @@ namespace BLL.Services.Implementations
                 // Lưu trữ hình ảnh vào một đường dẫn và lưu đường dẫn vào cơ sở dữ liệu hoặc trong đối tượng storeCreate
                 if (updateProductRequest.File != null)
                 {
-                    // This value is unused, and files go to the fixed folder.
-                    var uploadsFolder = _webHostEnvironment.WebRootPath;
-
                     var extens = Path.GetExtension(updateProductRequest.File.FileName);
                     var uniqueFileName = Guid.NewGuid().ToString("N") + extens;
                     var filePath = Path.Combine("D:\\imgs\\", uniqueFileName);
@@ -813,9 +800,6 @@ namespace BLL.Services.Implementations
                 // Lưu trữ hình ảnh vào một đường dẫn và lưu đường dẫn vào cơ sở dữ liệu hoặc trong đối tượng storeCreate
                 if (updateStoreRequest.File != null)
                 {
-                    // This value is unused, and files go to the fixed folder.
-                    var uploadsFolder = _webHostEnvironment.WebRootPath;
-
                     var extens = Path.GetExtension(updateStoreRequest.File.FileName);
                     var uniqueFileName = Guid.NewGuid().ToString("N") + extens;
                     // The same fixed folder is used for store, branch store and product images, so
