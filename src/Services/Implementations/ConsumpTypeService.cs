@@ -181,13 +181,13 @@ namespace BLL.Services.Implementations
                 // request body.
                 var url = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, ConstantUrlApi.VelneVanService.ConsumpType.ROUTE, ConstantUrlApi.VelneVanService.ConsumpType.Enpoints.UPDATE_CATEGORY_CONSUMPTYPE);
                 var accessToken = _context.HttpContext.User.Claims.Where(x => x.Type == "AccessToken").FirstOrDefault()?.Value;
-                var createReponse = await _client.PutAsync<UpdateCategoryConsumpTypeRequest, string>(updateCategoryConsumpTypeRequest, accessToken, url);
-                if (!createReponse.IsSuccess)
+                var updateResponse = await _client.PutAsync<UpdateCategoryConsumpTypeRequest, string>(updateCategoryConsumpTypeRequest, accessToken, url);
+                if (!updateResponse.IsSuccess)
                 {
-                    _logger.LogInformation($"|{DateTime.Now}| fail api: {createReponse.Message}");
-                    return createReponse;
+                    _logger.LogInformation($"|{DateTime.Now}| fail api: {updateResponse.Message}");
+                    return updateResponse;
                 }
-                return createReponse;
+                return updateResponse;
             }
             catch (Exception ex)
             {
@@ -204,13 +204,13 @@ namespace BLL.Services.Implementations
                 // alone identifies the type.
                 var url = ConstantUrlApi.BuildUrl(ConstantUrlApi.VelneVanService.IP, ConstantUrlApi.VelneVanService.ConsumpType.ROUTE, ConstantUrlApi.VelneVanService.ConsumpType.Enpoints.UPDATE_CONSUMPTYPE);
                 var accessToken = _context.HttpContext.User.Claims.Where(x => x.Type == "AccessToken").FirstOrDefault()?.Value;
-                var createReponse = await _client.PutAsync<UpdateConsumpTypeRequest, string>(updateConsumpTypeRequest, accessToken, url);
-                if (!createReponse.IsSuccess)
+                var updateResponse = await _client.PutAsync<UpdateConsumpTypeRequest, string>(updateConsumpTypeRequest, accessToken, url);
+                if (!updateResponse.IsSuccess)
                 {
-                    _logger.LogInformation($"|{DateTime.Now}| fail api: {createReponse.Message}");
-                    return createReponse;
+                    _logger.LogInformation($"|{DateTime.Now}| fail api: {updateResponse.Message}");
+                    return updateResponse;
                 }
-                return createReponse;
+                return updateResponse;
             }
             catch (Exception ex)
             {
